@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Shell32;
 using Microsoft.Win32;
 using System.Management;
-using WUApiLib;
 namespace Concord
 {
     public partial class Window1 : Window
