@@ -873,7 +873,7 @@ namespace Concord
             int delLnk = 0;
             int ranking = 0;
 
-            userID = "LocalUser";
+            userID = "Jordan";
 
             // The main group name comes from the second child of the StackPanel inside the
             // selected item, so each item in cboMain must keep that layout with a TextBlock
@@ -944,8 +944,8 @@ namespace Concord
                 lnkKeep = 0;
             }
 
-            // Expects a settings row for "LocalUser" to exist already; the row is updated in
-            // place, never added.
+            // Expects the settings row of "Jordan", the user getStartUpInfo reads, to exist
+            // already; the row is updated in place, never added.
             DataRow[] rowSettings = dtSettings.Select("UserID = '" + userID + "'");
             rowSettings[0]["UserID"] = userID;
             rowSettings[0]["MainGroup"] = mainGroup;

@@ -497,6 +497,7 @@ namespace Concord
             ProgBorder.Height = 440;
 
             tabControl1.Visibility = System.Windows.Visibility.Visible;
+            stkOrgFilter.Visibility = Visibility.Visible;
             btnCloseSetup.Visibility = System.Windows.Visibility.Visible;
             btnHelp.Visibility = Visibility.Visible;
             borderDrop.Visibility = Visibility.Visible;
