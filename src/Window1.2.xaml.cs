@@ -321,7 +321,8 @@ namespace Concord
         private void showItemInformation()
         {
             txtViewEditDescription.Text = uiOps.progDescription;
-            txtShowPath.Text = uiOps.filePath;
+            // MouseDownHandler doubled each single quote for DropHandler; the box shows the raw path.
+            txtShowPath.Text = uiOps.filePath.Replace("''", "'");
 
         }
 
