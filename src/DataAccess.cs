@@ -77,12 +77,13 @@ namespace Concord
             System.Data.DataSet xmlData = new System.Data.DataSet();
             try
             {
-                // Same file as progConstants.DATABASE_LOCATION; a read failure is swallowed and
-                // leaves the DataSet as it was.
+                // Same file as progConstants.DATABASE_LOCATION; a read failure is passed on, so
+                // the caller sees its real cause.
                 xmlData.ReadXml(@"C:\ConcordXML\Database\Concord.xml");
             }
             catch (Exception err)
             {
+                throw;
             }
             return xmlData.Tables[0];
         }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Data;
 using System.Globalization;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 namespace Concord
@@ -14,13 +15,17 @@ namespace Concord
     /// </summary>
     public class PathToImageSourceConverter : IValueConverter
     {
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         public object Convert(object value, Type targetType,
                               object parameter, CultureInfo culture)
         {
             if (targetType != typeof(ImageSource))
                 throw new InvalidOperationException("Target type must be System.Windows.Media.ImageSource.");
 
-            var svalue = value as string;
+            // A null or non-string value counts as an empty path, which takes the folder image.
+            var svalue = value as string ?? string.Empty;
 
             // Runs before the extension test, because a host name ending in ".com" has an
             // extension and would otherwise reach the file test.
@@ -43,9 +48,13 @@ namespace Concord
                 ico = System.Drawing.Icon.ExtractAssociatedIcon(svalue);
                 try
                 {
-                    using (System.Drawing.Icon ico2 = System.Drawing.Icon.FromHandle(ico.ToBitmap().GetHicon()))
+                    // FromHandle does not own the handle made by GetHicon, so it is destroyed here.
+                    using (ico)
+                    using (System.Drawing.Bitmap bmp = ico.ToBitmap())
+                    using (System.Drawing.Icon ico2 = System.Drawing.Icon.FromHandle(bmp.GetHicon()))
                     {
                         bitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico2.Handle, new Int32Rect(0, 0, 0, 0), System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                        DestroyIcon(ico2.Handle);
                     }
                     return bitmap;
                 }

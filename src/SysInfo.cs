@@ -138,7 +138,7 @@ namespace Concord
                     try { aList.Add("Name: " + mo["Model"].ToString()); }
                     catch (Exception) { aList.Add("Name: Unknown"); }
                     try { serial = SerialParser(mo["PNPDeviceID"].ToString()); }
-                    catch (Exception) { }
+                    catch (Exception) { serial = String.Empty; }
                     // An empty serial skips this line, but the parser's "Unknown" is shown.
                     if (serial != String.Empty) { aList.Add("PNPDeviceID: " + serial); }
 
@@ -530,7 +530,8 @@ namespace Concord
                     try { aList.Add("MAC Address: " + mo["MACAddress"]); }
                     catch (Exception) { aList.Add("MAC Address: Unknown"); }
 
-                    foreach (String ipaddress in addresses)
+                    // An adapter with no address gives a null IPAddress, which lists no line.
+                    foreach (String ipaddress in addresses ?? new string[0])
                     {
                         try { aList.Add("IP Address: " + ipaddress); }
                         catch (Exception) { aList.Add("IP Address: Unknown"); }

@@ -208,7 +208,8 @@ namespace Concord
                 string fileParams = string.Empty;
                 string fileContents = string.Empty;
 
-                fileUrl = e.Data.GetData(typeof(string)) as string;
+                // A drop with no text gives null, which is rejected like any other text.
+                fileUrl = e.Data.GetData(typeof(string)) as string ?? string.Empty;
                 if ((fileUrl.ToUpper().Contains("WWW")) || (fileUrl.ToUpper().Contains("HTTP")))
                 {
                     filePath = fileUrl;
@@ -743,9 +744,9 @@ namespace Concord
             ProgBorder.Opacity = 0.5;
             runAnimation();
 
-            // filetype.isLink stays set by any shortcut in the drop until Cancel clears it, so
-            // later adds from the same drop also run the removal.
-            if (filetype.isLink)
+            // filetype.isLink stays set by any shortcut in the drop until Cancel clears it, so the
+            // removal runs only when the added item is the stored shortcut's target.
+            if (filetype.isLink && addRec.fileLocation == addRec.lnkFilePath)
             {
                 removeDesktopLinkFile();
             }
@@ -866,7 +867,8 @@ namespace Concord
                         {
                             File.Move(addRec.fullName, "C:\\ConcordXML\\Backup\\Links\\" + addRec.lnkFileName);
                         }
-                        catch (Exception) { }
+                        // A shortcut that could not be backed up is kept.
+                        catch (Exception) { return; }
                     }
                     else
                     {
@@ -877,12 +879,12 @@ namespace Concord
                             File.Delete("C:\\ConcordXML\\Backup\\Links\\" + addRec.lnkFileName);
                             File.Move(addRec.fullName, "C:\\ConcordXML\\Backup\\Links\\" + addRec.lnkFileName);
                         }
-                        catch (Exception) { }
+                        catch (Exception) { return; }
                     }
                 }
 
-                // After a successful move the shortcut is gone and this is skipped. If the move
-                // failed, the shortcut is deleted here without a backup.
+                // After a successful move the shortcut is gone and this is skipped. A failed move
+                // returns above, so the shortcut is never deleted without a backup.
                 if (File.Exists(addRec.fullName))
                 {
                     try

@@ -127,6 +127,9 @@ namespace Concord
                 if (workPath.Contains("''"))
                     workPath = workPath.Replace("''", "'");
 
+                if (program.Contains("''"))
+                    program = program.Replace("''", "'");
+
                 runProgram(workPath, filePath, program);
             }
         }
@@ -173,6 +176,8 @@ namespace Concord
                     filePath = filePath.Replace("''", "'");
                 if (workPath.Contains("''"))
                     workPath = workPath.Replace("''", "'");
+                if (program.Contains("''"))
+                    program = program.Replace("''", "'");
 
                 // The organise page parameters are set before the start attempt, and the organise
                 // lists are refreshed after it, so the new ranking is shown even when the start
@@ -206,6 +211,7 @@ namespace Concord
             {
                 showOrgStartError(workPath, program);
             }
+            pFile.Dispose();
         }
 
         private void showOrgStartError(string workPath, string program)
@@ -294,6 +300,7 @@ namespace Concord
             {
                 showStartError(workPath, program);
             }
+            pFile.Dispose();
         }
 
         private void showStartError(string workPath, string program)
@@ -836,8 +843,8 @@ namespace Concord
         private void txtFilter_TextChanged(object sender, TextChangedEventArgs e)
         {
             // The filter text is stored before the refresh, so updateLists for the current
-            // subgroup uses the new text.
-            uiOps.filterText = txtFilter.Text;
+            // subgroup uses the new text. Quotes are doubled so it stays one RowFilter literal.
+            uiOps.filterText = txtFilter.Text.Replace("'", "''");
             updateLists(uiOps.subGroup);
         }
 

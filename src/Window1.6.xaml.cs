@@ -591,7 +591,7 @@ namespace Concord
                     break;
 
                 default:
-                    updateLists("Audio");
+                    updateOrgLists("Audio");
                     break;
             }//end switch
         }//End setOrgButtonParam
@@ -726,11 +726,13 @@ namespace Concord
 
         /// <summary>
         /// Each file is written in its own try block, so a failed programs backup still lets the
-        /// settings backup run. The popup is shown whatever the outcome, and each write replaces
+        /// settings backup run. The popup says whether both were written, and each write replaces
         /// the previous backup file.
         /// </summary>
         private void btnBackupDB_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            bool backedUp = true;
+
             try
             {
                 dtPrograms.TableName = "Data";
@@ -738,6 +740,7 @@ namespace Concord
             }
             catch (Exception)
             {
+                backedUp = false;
             }
 
             try
@@ -747,7 +750,10 @@ namespace Concord
             }
             catch (Exception)
             {
+                backedUp = false;
             }
+
+            tbBackupDB.Text = backedUp ? @"Your database and settings have been backed up to C:\ConcordXML\Backup\Data." : @"The backup to C:\ConcordXML\Backup\Data could not be written.";
 
             showBackupDBPopup();
             
@@ -914,12 +920,12 @@ namespace Concord
         }
 
         /// <summary>
-        /// Every keystroke stores the text and rebuilds the organise lists for the current
-        /// subgroup.
+        /// Every keystroke stores the text, quotes doubled for the RowFilter literal, and rebuilds
+        /// the organise lists for the current subgroup.
         /// </summary>
         private void txtOrgFilter_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            uiOps.orgFilterText = txtOrgFilter.Text;
+            uiOps.orgFilterText = txtOrgFilter.Text.Replace("'", "''");
             updateOrgLists(uiOps.subGroup);
         }
 

@@ -159,8 +159,8 @@ namespace Concord
                 //  cast to DataRowView to get to your typed row
                 DataRowView rowView = lvViewDetails.SelectedItem as DataRowView;
 
-                // If there is no row or a column is missing, the exception is swallowed and addRec
-                // keeps its earlier values.
+                // If there is no row or a column is missing, the exception is swallowed, addRec
+                // keeps its earlier values and Add is disabled.
                 strProgramName = rowView["Program"].ToString();
                 strFileVersion = rowView["Version"].ToString();
                 strFileLocation = rowView["Location"].ToString();
@@ -169,13 +169,15 @@ namespace Concord
                 addRec.fileVersion = strFileVersion;
                 addRec.fileLocation = strFileLocation;
                 getAddRecordFileType();
+
+                btnAddRecord.IsEnabled = true;
+                btnAddRecord.Foreground = System.Windows.Media.Brushes.Black;
             }
             catch (Exception)
             {
+                btnAddRecord.IsEnabled = false;
+                btnAddRecord.Foreground = System.Windows.Media.Brushes.Gray;
             }
-
-            btnAddRecord.IsEnabled = true;
-            btnAddRecord.Foreground = System.Windows.Media.Brushes.Black;
 
             popupViewDetails.IsOpen = false;
         }
@@ -212,14 +214,16 @@ namespace Concord
             // program. The program starts in its own folder.
             ps.StartInfo.UseShellExecute = true;
 
-            // If the start fails, nothing is shown and the panel stays as it is.
+            // If the start fails, the organise-page error popup is shown.
             try
             {
                 ps.Start();
             }
             catch (Exception)
             {
+                showOrgStartError(workPath, program);
             }
+            ps.Dispose();
         }
         #endregion
 

@@ -357,7 +357,7 @@ namespace Concord
             dtSettings.Columns.Add("MouseClick", typeof(int));
             dtSettings.Columns.Add("DelConfirm", typeof(int));
             dtSettings.Columns.Add("LnkBackup", typeof(int));
-            dtSettings.Columns.Add("LnkDelete", typeof(int));
+            dtSettings.Columns.Add("LnkKeep", typeof(int));
             
 
             // The same table is reused, so adding the columns a second time throws
@@ -374,14 +374,14 @@ namespace Concord
             dr1["MouseClick"] = 0;
             dr1["DelConfirm"] = 1;
             dr1["LnkBackup"] = 1;
-            dr1["LnkDelete"] = 0;
+            dr1["LnkKeep"] = 0;
             
             dtSettings.Rows.Add(dr1);
 
-            // The default row is written only over an existing file. When Settings.xml is missing,
-            // nothing is created.
+            // The default row is written only when Settings.xml is missing, so saved settings are
+            // never overwritten.
             string strFile = @"C:\ConcordXML\Database\Settings.xml";
-            if (File.Exists(strFile))
+            if (!File.Exists(strFile))
             {
                 dtSettings.WriteXml(@"C:\ConcordXML\Database\Settings.xml"); 
             }

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
 using System.Management;
+using Microsoft.VisualBasic.FileIO;
 using Concord;
 namespace Concord
 {
@@ -113,7 +114,16 @@ namespace Concord
                 string strPath = string.Empty;
                 string strVersion = string.Empty;
                 string strDesc = string.Empty;
-                DataTable firstLoad = csvToDataTable(true);
+                DataTable firstLoad;
+                try
+                {
+                    firstLoad = csvToDataTable(true);
+                }
+                catch (System.Exception)
+                {
+                    // An empty or unreadable spreadsheet skips the import.
+                    return;
+                }
                 firstLoad.TableName = "Temp";
                 DataTable firstLoadNew = new DataTable();
                 // Clone copies only the columns, so ImportRow fills the new table with just the
@@ -190,6 +200,8 @@ namespace Concord
                 }
                 catch (System.Exception)
                 {
+                    // The spreadsheet is kept, so the import runs again on the next start.
+                    return;
                 }
 
                 try
@@ -228,8 +240,8 @@ namespace Concord
         public static DataTable csvToDataTable(bool isRowOneHeader)
         {
             DataTable dt = new DataTable();
-            // The file is split on every comma with no quote handling. A line with fewer fields
-            // than the header throws IndexOutOfRangeException, and extra fields are dropped.
+            // Each line is read as CSV, so a quoted field may hold commas. Blank lines are skipped,
+            // missing fields stay empty, and extra fields are dropped.
             string[] lines = System.IO.File.ReadAllLines(@"C:\ConcordXML\FirstLoad\FirstLoadPrograms.csv");
             if (lines.Length == 0)
             {
@@ -261,10 +273,18 @@ namespace Concord
 
             for (int i = startrow; i < lines.Length; i++)
             {
-                var dr = dt.NewRow();
-                for (int j = 0; j < headerrow.Length; j++)
+                TextFieldParser parser = new TextFieldParser(new StringReader(lines[i]));
+                parser.SetDelimiters(",");
+                parser.TrimWhiteSpace = false;
+                string[] fields = parser.ReadFields();
+                if (fields == null)
                 {
-                    dr[j] = lines[i].Split(',')[j];
+                    continue;
+                }
+                var dr = dt.NewRow();
+                for (int j = 0; j < headerrow.Length && j < fields.Length; j++)
+                {
+                    dr[j] = fields[j];
                 }
                 dt.Rows.Add(dr);
             }

@@ -66,9 +66,9 @@ namespace Concord.Tests
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal(@"C:\ConcordXML", dt.Rows[1]["FileLocation"]);
 
-            // A missing database leaves no table, which the start-up turns into the backup copy.
+            // A missing database throws its own error, which the start-up turns into the backup copy.
             File.Delete(DATABASE);
-            Assert.Throws<IndexOutOfRangeException>(() => DataAccess.getConcordData());
+            Assert.Throws<FileNotFoundException>(() => DataAccess.getConcordData());
         }
 
         [Fact]
