@@ -171,16 +171,16 @@ namespace Concord
         private static string SerialParser(string deviceId)
         {
             //SCSI\\Disk&Ven_Maxtor&Prod_STM31000340AS\\5QG07EAE&0
-            string[] a = null;
-            int len = 0;
-            string[] b = null;
+            string[] segments = null;
+            int last = 0;
+            string[] parts = null;
             string serial = String.Empty;
             try
             {
-                a = deviceId.Split(new Char[] { '\\' });
-                len = a.Length - 1;
-                b = a[len].Split(new char[] { '&' });
-                serial = b[0];
+                segments = deviceId.Split(new Char[] { '\\' });
+                last = segments.Length - 1;
+                parts = segments[last].Split(new char[] { '&' });
+                serial = parts[0];
             }
             catch (Exception) { serial = "Unknown"; }
             return serial;

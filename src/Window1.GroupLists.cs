@@ -351,11 +351,11 @@ namespace Concord
             }
 
             uiOps.isInternalDragDrop = true;
-            ListBox ouch = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
             //to keep a reference to the list box that is the source of this drag
-            dragSource = ouch;
+            dragSource = listBox;
 
-            object data = GetObjectDataFromListBoxPoint(ouch, e.GetPosition(ouch));
+            object data = GetObjectDataFromListBoxPoint(listBox, e.GetPosition(listBox));
 
             if (data != null)
             {
@@ -374,7 +374,7 @@ namespace Concord
                 }
 
                 string name = string.Empty;
-                int subgroup = 0;
+                int subGroupIndex = 0;
                 int visible = 0;
 
                 txtViewEditName.Text = string.Empty;
@@ -388,10 +388,10 @@ namespace Concord
                 txtShowVer.Text = uiOps.progVersion;
                 name = getGroupNameFromSubGrp(uiOps.subGroup);
                 txtShowMG.Text = name;
-                subgroup = getIndexFromSubGrp(uiOps.subGroup);
+                subGroupIndex = getIndexFromSubGrp(uiOps.subGroup);
                 // cboShowSG is positioned by the stepped index from getIndexFromSubGrp, not by a 0
                 // to 17 count.
-                cboShowSG.SelectedIndex = subgroup;
+                cboShowSG.SelectedIndex = subGroupIndex;
                 txtShowCount.Text = (data as DataRowView).Row["Ranking"].ToString();
 
                 // Visible is stored as 1 or 0, and any other value counts as hidden. Index 0 of
@@ -425,7 +425,7 @@ namespace Concord
                 // DoDragDrop blocks until the drag ends, so DropHandler runs inside this call
                 // while isInternalDragDrop is still true. The flag is cleared only after the drop
                 // has been handled or the drag cancelled.
-                DragDrop.DoDragDrop(ouch, data, DragDropEffects.Move);
+                DragDrop.DoDragDrop(listBox, data, DragDropEffects.Move);
                 //to clean up our little hack from earlier
                 uiOps.isInternalDragDrop = false;
 
@@ -448,7 +448,7 @@ namespace Concord
             int visible = 1;
 
             #region Drop
-            ListBox ouch = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
 
             object data = e.Data.GetData(typeof(DataRowView));
             filePath = uiOps.filePath;
@@ -468,7 +468,7 @@ namespace Concord
             // Only the target list's name decides the flag. A name containing "Visible", such as
             // lstGrpVisible, gives 1 and any other name gives 0, so renaming the lists changes the
             // result.
-            if (ouch.Name.Contains("Visible"))
+            if (listBox.Name.Contains("Visible"))
             {
                 visible = 1;
             }
@@ -695,7 +695,7 @@ namespace Concord
         #region Show All Lists
         private void updateLists(string subGrp)
         {
-            DataView etLView = new DataView(dtPrograms);
+            DataView dvPrograms = new DataView(dtPrograms);
             string name = string.Empty;
 
             // Clearing ItemsSource first drops the old view. With an empty table nothing is bound
@@ -710,7 +710,7 @@ namespace Concord
                     {
                         // Items with Visible = 0 never appear on the launch list while the filter
                         // box is unchecked.
-                        etLView.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 1 AND ProgName LIKE '%" + uiOps.filterText + "%'";
+                        dvPrograms.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 1 AND ProgName LIKE '%" + uiOps.filterText + "%'";
                     }
                     catch (Exception)
                     {
@@ -725,8 +725,8 @@ namespace Concord
                     {
                         // With the filter box checked, the search spans every subgroup and
                         // includes hidden items.
-                        etLView.RowFilter = "ProgName LIKE '%" + uiOps.filterText + "%'";
-                        etLView.Sort = "ProgName";
+                        dvPrograms.RowFilter = "ProgName LIKE '%" + uiOps.filterText + "%'";
+                        dvPrograms.Sort = "ProgName";
                     }
                     catch (Exception)
                     {
@@ -740,13 +740,13 @@ namespace Concord
                 // here or in the else branch always replaces any sort set above.
                 if ((bool)chkMainRank.IsChecked)
                 {
-                    etLView.Sort = "Ranking DESC, ProgName ASC";
+                    dvPrograms.Sort = "Ranking DESC, ProgName ASC";
                 }
                 else
                 {
                     try
                     {
-                        etLView.Sort = "ProgName";
+                        dvPrograms.Sort = "ProgName";
                     }
                     catch (Exception)
                     {
@@ -759,7 +759,7 @@ namespace Concord
 
                 // Up to ten items show without a scrollbar, and from eleven on the vertical bar is
                 // shown. The horizontal bar is always hidden.
-                if (etLView.Count > 10)
+                if (dvPrograms.Count > 10)
                 {
                     lstPrograms.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Visible);
                     lstPrograms.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden);
@@ -770,7 +770,7 @@ namespace Concord
                     lstPrograms.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden);
                 }
 
-                lstPrograms.ItemsSource = etLView;
+                lstPrograms.ItemsSource = dvPrograms;
 
                 //Make the appropriate group visible
                 name = getGroupNameFromSubGrp(subGrp);
@@ -965,8 +965,8 @@ namespace Concord
         #region Show Organise lists
         private void updateOrgLists(string subGrp)
         {
-            DataView etLView = new DataView(dtPrograms);
-            DataView etLView1 = new DataView(dtPrograms);
+            DataView dvVisible = new DataView(dtPrograms);
+            DataView dvHidden = new DataView(dtPrograms);
 
             string name = string.Empty;
 
@@ -980,12 +980,12 @@ namespace Concord
                 {
                     try
                     {
-                        // etLView1 feeds the hidden list (Visible = 0) and etLView the visible
+                        // dvHidden feeds the hidden list (Visible = 0) and dvVisible the visible
                         // list (Visible = 1). Both are limited to subGrp unless chkOrgFilter is
                         // checked.
-                        etLView1.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 0 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
+                        dvHidden.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 0 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
 
-                        etLView.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 1 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
+                        dvVisible.RowFilter = "ProgSubGroup = '" + subGrp + "' AND Visible = 1 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
                     }
                     catch (Exception)
                     {
@@ -998,9 +998,9 @@ namespace Concord
                 {
                     try
                     {
-                        etLView1.RowFilter = "Visible = 0 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
+                        dvHidden.RowFilter = "Visible = 0 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
 
-                        etLView.RowFilter = "Visible = 1 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
+                        dvVisible.RowFilter = "Visible = 1 AND ProgName LIKE '%" + uiOps.orgFilterText + "%'";
                     }
                     catch (Exception)
                     {
@@ -1012,18 +1012,18 @@ namespace Concord
 
                 if ((bool)chkOrgRank.IsChecked)
                 {
-                    etLView1.Sort = "Ranking DESC, ProgName ASC";
-                    etLView.Sort = "Ranking DESC, ProgName ASC";
+                    dvHidden.Sort = "Ranking DESC, ProgName ASC";
+                    dvVisible.Sort = "Ranking DESC, ProgName ASC";
                 }
                 else
                 {
-                    etLView1.Sort = "ProgName";
-                    etLView.Sort = "ProgName";
+                    dvHidden.Sort = "ProgName";
+                    dvVisible.Sort = "ProgName";
                 }
 
                 // The mode radio buttons appear only when at least one of the two lists has an
                 // item.
-                if (etLView1.Count > 0 || etLView.Count > 0)
+                if (dvHidden.Count > 0 || dvVisible.Count > 0)
                 {
                     rbViewEdit.Visibility = Visibility.Visible;
                     rbDragDrop.Visibility = Visibility.Visible;
@@ -1044,7 +1044,7 @@ namespace Concord
 
                 // tb shows only when the hidden list is empty and the visible list is not.
                 // Dragging over the hidden list collapses it again in lstGrpHidden_DragEnter.
-                if (etLView1.Count == 0 && etLView.Count > 0)
+                if (dvHidden.Count == 0 && dvVisible.Count > 0)
                 {
                     tb.Visibility = Visibility.Visible;
                 }
@@ -1056,8 +1056,8 @@ namespace Concord
                 setOrgButtonColour(subGrp);
 
                 // The views are bound last, after showGroup and the colour call.
-                lstGrpHidden.ItemsSource = etLView1;
-                lstGrpVisible.ItemsSource = etLView;
+                lstGrpHidden.ItemsSource = dvHidden;
+                lstGrpVisible.ItemsSource = dvVisible;
             }
 
         }

@@ -80,30 +80,30 @@ namespace Concord
 
             if (filetype.isURL == true)
             {
-                string t1 = addRec.fileLocation;
+                string siteName = addRec.fileLocation;
 
-                if (t1.StartsWith("http://www."))
+                if (siteName.StartsWith("http://www."))
                 {
                     try
                     {
-                        t1 = t1.Substring(11, t1.Length - 11);
+                        siteName = siteName.Substring(11, siteName.Length - 11);
                     }
                     catch (Exception)
                     {
                     }
                 }
-                if (t1.Contains("http://"))
+                if (siteName.Contains("http://"))
                 {
                     try
                     {
-                        t1 = t1.Substring(7, t1.Length - 7);
+                        siteName = siteName.Substring(7, siteName.Length - 7);
                     }
                     catch (Exception)
                     {
                     }
                 }
 
-                txtProgName.Text = t1;
+                txtProgName.Text = siteName;
             }
 
             if (filetype.isExe==false && filetype.isURL==false)

@@ -77,24 +77,24 @@ namespace Concord
         private void lstPrograms_MouseUp(object sender, MouseButtonEventArgs e)
         {
             // Get the source ListBox
-            ListBox work = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
 
             // Get the click point
-            System.Windows.Point point = e.GetPosition(work);
+            System.Windows.Point point = e.GetPosition(listBox);
 
             // Use helper method to get object at click point
-            object s = GetObjectDataFromPoint(work, point);
+            object data = GetObjectDataFromPoint(listBox, point);
 
             string subGroupNow = string.Empty;
             string filePath = string.Empty;
             string workPath = string.Empty;
             string program = string.Empty;
 
-            if (s != null)
+            if (data != null)
             {
                 // read and save ranking
-                subGroupNow = (s as DataRowView).Row["ProgSubGroup"].ToString();
-                filePath = (s as DataRowView).Row["FileLocation"].ToString();
+                subGroupNow = (data as DataRowView).Row["ProgSubGroup"].ToString();
+                filePath = (data as DataRowView).Row["FileLocation"].ToString();
                 int lastRank = DataAccess.getLastRanking(filePath, dtPrograms);
 
                 // Escape single inverted commas, which can cause an error when searching for the program to update.
@@ -137,24 +137,24 @@ namespace Concord
         private void lstOrgPrograms_MouseUp(object sender, MouseButtonEventArgs e)
         {
             // Get the source ListBox
-            ListBox work = (ListBox)sender;
+            ListBox listBox = (ListBox)sender;
 
             // Get the click point
-            System.Windows.Point point = e.GetPosition(work);
+            System.Windows.Point point = e.GetPosition(listBox);
 
             // Use helper method to get object at click point
-            object s = GetObjectDataFromPoint(work, point);
+            object data = GetObjectDataFromPoint(listBox, point);
 
             string org = string.Empty;
             string filePath = string.Empty;
             string workPath = string.Empty;
             string program = string.Empty;
 
-            if (s != null)
+            if (data != null)
             {
                 // read and save ranking 
-                org = (s as DataRowView).Row["ProgSubGroup"].ToString();
-                filePath = (s as DataRowView).Row["FileLocation"].ToString();
+                org = (data as DataRowView).Row["ProgSubGroup"].ToString();
+                filePath = (data as DataRowView).Row["FileLocation"].ToString();
                 int lastRank = DataAccess.getLastRanking(filePath, dtPrograms);
 
                 // Escape single inverted commas, which can cause an error when searching for the program to update.
@@ -854,13 +854,13 @@ namespace Concord
 
         private void btnHelp_Click(object sender, RoutedEventArgs e)
         {
-            Help test = new Help();
-            test.Owner = this;
-            test.Height = 350;
-            test.Width = 350;
-            test.ShowInTaskbar = false;
-            test.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            test.Show();
+            Help newWindow = new Help();
+            newWindow.Owner = this;
+            newWindow.Height = 350;
+            newWindow.Width = 350;
+            newWindow.ShowInTaskbar = false;
+            newWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            newWindow.Show();
         }
 
         #endregion

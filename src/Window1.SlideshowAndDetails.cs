@@ -22,7 +22,7 @@ namespace Concord
         #region Slideshow ------------------------------------------------------
         private void Timer_Tick(object sender, EventArgs e)
         {
-            Image imgCurrimg;
+            Image imgNext;
             Storyboard sbBoard;
 
             // Whichever image is fully shown fades out while the other fades in with the next
@@ -31,12 +31,12 @@ namespace Concord
             if (img1.Opacity == 1.0)
             {
                 sbBoard = (Storyboard)FindResource("FaderStoryboard_Hide1_Show2");
-                imgCurrimg = img2;
+                imgNext = img2;
             }
             else
             {
                 sbBoard = (Storyboard)FindResource("FaderStoryboard_Hide2_Show1");
-                imgCurrimg = img1;
+                imgNext = img1;
             }
             // The index wraps to 0 after the last image. With 4 images, index 3 goes to 0.
             if (_intCurrentImageIndex + 1 >= _lstImages.Count)
@@ -50,10 +50,10 @@ namespace Concord
 
             // Captions follow the same index as _lstImages, so this array needs at least as many
             // entries as there are images, in the same order.
-            string[] files = { "Broken Hill", "Sculpture", "Sturt's Desert Pea", "Sunset" };
-            txtSlideCaption.Text = files[_intCurrentImageIndex];
+            string[] captions = { "Broken Hill", "Sculpture", "Sturt's Desert Pea", "Sunset" };
+            txtSlideCaption.Text = captions[_intCurrentImageIndex];
 
-            imgCurrimg.Source = _lstImages[_intCurrentImageIndex];
+            imgNext.Source = _lstImages[_intCurrentImageIndex];
             sbBoard.Begin();
         }
 

@@ -319,10 +319,10 @@ namespace Concord
         {
             // Shell.Application is reached late-bound by ProgID, and its MinimizeAll method
             // minimises every top-level window.
-            Type shA = Type.GetTypeFromProgID("Shell.Application");
-            object shO = Activator.CreateInstance(shA);
-            shA.InvokeMember("MinimizeAll",
-              System.Reflection.BindingFlags.InvokeMethod, null, shO, null);
+            Type shellType = Type.GetTypeFromProgID("Shell.Application");
+            object shell = Activator.CreateInstance(shellType);
+            shellType.InvokeMember("MinimizeAll",
+              System.Reflection.BindingFlags.InvokeMethod, null, shell, null);
         }
 
         /// <summary>
@@ -816,10 +816,10 @@ namespace Concord
         
         private void btnExit_Click(object sender, RoutedEventArgs e)
         {
-            string str;
+            string startupFolder;
             // The shortcut is added to or removed from the current user's Startup folder, so
             // Windows starts the program at logon only while chkStartup is checked.
-            str = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Startup);
+            startupFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Startup);
             try
             {
                 if ((bool)chkStartup.IsChecked)
@@ -831,9 +831,9 @@ namespace Concord
                 }
                 else
                 {
-                    if (File.Exists(str + @"\Concord.lnk"))
+                    if (File.Exists(startupFolder + @"\Concord.lnk"))
                     {
-                        File.Delete(str + @"\Concord.lnk");
+                        File.Delete(startupFolder + @"\Concord.lnk");
                     }
 
                 }
