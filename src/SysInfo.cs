@@ -83,7 +83,7 @@ namespace Concord
 
                     // Bytes to GiB in decimal arithmetic: 17,179,869,184 bytes give 16, shown as
                     // "16.00GB".
-                    try { ram = Convert.ToDecimal((tMemory / 1024) / 1024 / 1024); }
+                    try { ram = (tMemory / 1024) / 1024 / 1024; }
                     catch (Exception) { }
                     try { aList.Add("Total Physical Memory: " + ram.ToString("N2") + "GB"); }
                     catch (Exception) { aList.Add("Total Physical Memory: Unknown"); }

@@ -283,7 +283,6 @@ namespace Concord
                                     filetype.isExe = true;
                                     fileDesc = FileInfo.getFileNameWithExtension(filePath);
                                     isInDb = DataAccess.checkIfItemExists(filePath, dtPrograms);
-                                    string file = FileInfo.getFileNameWithoutExtension(filePath);
                                     fileVersion = FileInfo.getFileVersion(filePath);
                                     fileDesc = FileInfo.getFileNameWithExtension(filePath);
 
@@ -347,7 +346,6 @@ namespace Concord
                                     }
 
                                     isInDb = DataAccess.checkIfItemExists(filePath, dtPrograms);
-                                    string filex = FileInfo.getFileNameWithoutExtension(filePath);
                                     fileVersion = FileInfo.getFileVersion(filePath);
                                     // The shortcut's own file name, extension included, becomes
                                     // the FileName column.
@@ -518,12 +516,11 @@ namespace Concord
 
         private bool validateAddRecordForm()
         {
-            bool result = false;
             bool name = false;
             bool sub = false;
 
             // A name must be 1 to 25 characters long; spaces count toward the length.
-            name = ((txtProgName.Text.Length > 0) && (txtProgName.Text.Length <= 25)) ? true : false;
+            name = (txtProgName.Text.Length > 0) && (txtProgName.Text.Length <= 25);
 
             for (int i = 0; i < grdSubGroups.Children.Count; i++)
             {
@@ -589,8 +586,7 @@ namespace Concord
             }
 
             // Valid only when both a name and a sub group are given.
-            result = ((name && sub) ? true : false);
-            return result;
+            return name && sub;
         }
 
         private void addParamToDataTable()

@@ -108,10 +108,7 @@ namespace Concord
 
             if (filetype.isExe==false && filetype.isURL==false)
             {
-               string fl = addRec.fileLocation;
-               string progName = string.Empty;
-               progName = Path.GetFileNameWithoutExtension(fl);
-               txtProgName.Text = progName;
+               txtProgName.Text = Path.GetFileNameWithoutExtension(addRec.fileLocation);
             }
 
             txtProgVersion.Text = addRec.fileVersion;
@@ -133,9 +130,7 @@ namespace Concord
         /// </summary>
         void setOrgButtonContent(string subGroup)
         {
-            string sG = subGroup;
-
-            switch (sG)
+            switch (subGroup)
             {
                 case "Audio":
                 case "Photo":
@@ -205,9 +200,7 @@ namespace Concord
             BrushConverter myConverter1 = new BrushConverter();
             Brush myBrush1 = (Brush)myConverter1.ConvertFrom("sc#1, 0.4, 0.75, 0.9");
 
-            string sG = subGrp;
-
-            switch (sG)
+            switch (subGrp)
             {
                 case "Audio":
                 case "Draw":
@@ -394,9 +387,7 @@ namespace Concord
         /// </summary>
         void setButtonParam(Button btn, string sub, Brush br)
         {
-            string s = sub;
-
-            switch (s)
+            switch (sub)
             {
                 case "Audio":
                     btn.Background = br;
@@ -496,9 +487,7 @@ namespace Concord
 
         void setOrgButtonParam(Button btn, string sub, Brush br)
         {
-            string s = sub;
-
-            switch (s)
+            switch (sub)
             {
                 case "Audio":
                     btn.Background = br;
@@ -1103,7 +1092,7 @@ namespace Concord
         {
             string textBoxName = string.Empty;
             TextBox txtBox = (TextBox)sender;
-            textBoxName = txtBox.Name.ToString();
+            textBoxName = txtBox.Name;
 
             if (textBoxName == "txtViewEditName")
             {
@@ -1131,7 +1120,7 @@ namespace Concord
         {
             string textBoxName = string.Empty;
             TextBox txtBox = (TextBox)sender;
-            textBoxName = txtBox.Name.ToString();
+            textBoxName = txtBox.Name;
 
             if (textBoxName == "txtViewEditDescription")
             {
@@ -1161,9 +1150,7 @@ namespace Concord
         {
             System.Windows.Controls.TextBox txtBox = sender as System.Windows.Controls.TextBox;
             int start = txtBox.SelectionStart;
-            int length = txtBox.SelectionLength;
             string newText = string.Empty;
-            string previousText = string.Empty;
 
             foreach (char c in txtBox.Text.ToCharArray())
             {

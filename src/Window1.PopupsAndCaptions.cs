@@ -27,7 +27,6 @@ namespace Concord
         private void showSettingsPopupInfo(string main, string sub, int showAll, int rank,
             int mOver, int mClick, int delConfirm, int lnkKeep, int lnkBackup)
         {
-            string mainGroup = string.Empty; string subGroup = string.Empty;
             string showMg; string rankMg; string mOverMg;
             string mClickMg; string DeleteMg; string lnkKeepMg; string lnkBackupMg;
 
@@ -196,7 +195,6 @@ namespace Concord
         /// </summary>
         private static String YesNo(int num)
         {
-            String sYesNo = string.Empty;
             if (num >= 1)
             {
                 return "Yes";
@@ -514,7 +512,7 @@ namespace Concord
         {
             string ctrlName = string.Empty;
             TextBox ctrl = (TextBox)sender;
-            ctrlName = ctrl.Name.ToString();
+            ctrlName = ctrl.Name;
 
             // The handler acts only when the sender is txtProgName; any other TextBox it is
             // attached to is ignored.
@@ -538,7 +536,7 @@ namespace Concord
         {
             string ctrlName = string.Empty;
             TextBox ctrl = (TextBox)sender;
-            ctrlName = ctrl.Name.ToString();
+            ctrlName = ctrl.Name;
 
             if (ctrlName == "txtProgVersion")
             {
@@ -629,13 +627,6 @@ namespace Concord
         // USED BY BUTTONS IN THE SHOW PANEL
         private void setButtonText()
         {
-
-            btnMG1Sub1.Content = "Audio"; btnMG1Sub2.Content = "Photo"; btnMG1Sub3.Content = "Video";
-            btnMG2Sub1.Content = "Draw"; btnMG2Sub2.Content = "Edit"; btnMG2Sub3.Content = "Graphics";
-            btnMG3Sub1.Content = "Games"; btnMG3Sub2.Content = "Hobby"; btnMG3Sub3.Content = "Home";
-            btnMG4Sub1.Content = "Fav A to M"; btnMG4Sub2.Content = "Fav N to Z"; btnMG4Sub3.Content = "Internet";
-            btnMG5Sub1.Content = "Documents"; btnMG5Sub2.Content = "Folders"; btnMG5Sub3.Content = "Programs";
-            btnMG6Sub1.Content = "File"; btnMG6Sub2.Content = "Security"; btnMG6Sub3.Content = "System";
 
             btnMG1Sub1.Content = "Audio"; btnMG1Sub2.Content = "Photo"; btnMG1Sub3.Content = "Video";
             btnMG2Sub1.Content = "Draw"; btnMG2Sub2.Content = "Edit"; btnMG2Sub3.Content = "Graphics";

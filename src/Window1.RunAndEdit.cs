@@ -376,31 +376,26 @@ namespace Concord
         // (1) Methods to enable / disable tabs
         private void enableAllTabs()
         {
-            // The index follows the foreach position, so Items[index] is the same tab as work.
             // Only the four named tabs are changed; other tabs keep their state.
-            int index = 0;
-            foreach (TabItem work in tabControl1.Items)
+            foreach (TabItem tab in tabControl1.Items)
             {
-                if (work.Name == "tbOrg" || work.Name == "tbSys" || work.Name == "tbSettings" || work.Name == "tbPersonal")
+                if (tab.Name == "tbOrg" || tab.Name == "tbSys" || tab.Name == "tbSettings" || tab.Name == "tbPersonal")
                 {
-                    ((TabItem)tabControl1.Items[index]).IsEnabled = true;
-                    ((TabItem)tabControl1.Items[index]).Foreground = System.Windows.Media.Brushes.Black;
+                    tab.IsEnabled = true;
+                    tab.Foreground = System.Windows.Media.Brushes.Black;
                 }
-                index = index + 1;
             }
         }
 
         private void disableAllTabs()
         {
-            int index = 0;
-            foreach (TabItem work in tabControl1.Items)
+            foreach (TabItem tab in tabControl1.Items)
             {
-                if (work.Name == "tbOrg" || work.Name == "tbSys" || work.Name == "tbSettings" || work.Name == "tbPersonal")
+                if (tab.Name == "tbOrg" || tab.Name == "tbSys" || tab.Name == "tbSettings" || tab.Name == "tbPersonal")
                 {
-                    ((TabItem)tabControl1.Items[index]).IsEnabled = false;
-                    ((TabItem)tabControl1.Items[index]).Foreground = System.Windows.Media.Brushes.Gray;
+                    tab.IsEnabled = false;
+                    tab.Foreground = System.Windows.Media.Brushes.Gray;
                 }
-                index = index + 1;
             }
 
             // After the four named tabs are disabled, the selection always moves to the tab at
@@ -411,10 +406,6 @@ namespace Concord
         // (2) RadioButton Checked events
         private void rbSubGroup_Checked(object sender, RoutedEventArgs e)
         {
-            string radioName = string.Empty;
-            RadioButton work = (RadioButton)sender;
-            radioName = work.Content.ToString();
-
             // Choosing a subgroup scrolls the add panel to its bottom.
             scrollBorderAdd.ScrollToBottom();
         }
@@ -468,16 +459,10 @@ namespace Concord
 
             // Check not too big
             if (programName.Length > 25)
-            {
-                if (programName.Length > 25)
-                    programName = programName.Substring(0, 25);
-            }
+                programName = programName.Substring(0, 25);
             // Check not too big
             if (programDescription.Length > 200)
-            {
-                if (programDescription.Length > 200)
-                    programDescription = programDescription.Substring(0, 200);
-            }
+                programDescription = programDescription.Substring(0, 200);
 
             // Only update if not set to Delete
             if (delete == "No")

@@ -125,10 +125,9 @@ namespace Concord
                     return;
                 }
                 firstLoad.TableName = "Temp";
-                DataTable firstLoadNew = new DataTable();
                 // Clone copies only the columns, so ImportRow fills the new table with just the
                 // accepted rows.
-                firstLoadNew = firstLoad.Clone();
+                DataTable firstLoadNew = firstLoad.Clone();
                 foreach (DataRow row in firstLoad.Rows)
                 {
                     strPath = row["FileLocation"].ToString();
