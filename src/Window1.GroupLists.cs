@@ -604,7 +604,7 @@ namespace Concord
         }
         #endregion
 
-        #region ManGroup And SubGroup Buttons
+        #region MainGroup And SubGroup Buttons
 
         private void btnSubGroup_MouseEnter(object sender, MouseEventArgs e)
         {

@@ -1077,7 +1077,7 @@ namespace Concord
             ComboBoxItem combosel = cboShowSG.SelectedItem as ComboBoxItem;
             newSG = combosel.Content.ToString();
 
-            //use getgroupname..to give you att mg name given a sg..
+            // getGroupNameFromSubGrp gives the main group of the chosen subgroup.
             newMG = getGroupNameFromSubGrp(newSG);
 
             txtShowMG.Text = newMG;

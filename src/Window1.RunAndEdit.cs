@@ -373,7 +373,7 @@ namespace Concord
 
         #region Organise
 
-        // (1) Methods to enable / disable tabs
+        // Methods to enable / disable tabs
         private void enableAllTabs()
         {
             // Only the four named tabs are changed; other tabs keep their state.
@@ -403,7 +403,7 @@ namespace Concord
             tabControl1.SelectedIndex = 1;
         }
 
-        // (2) RadioButton Checked events
+        // RadioButton Checked events
         private void rbSubGroup_Checked(object sender, RoutedEventArgs e)
         {
             // Choosing a subgroup scrolls the add panel to its bottom.
