@@ -120,7 +120,6 @@ namespace Concord
             }
             catch (ManagementException) { }
             string serial = string.Empty;
-            string serialFiltered = string.Empty;
             ulong size = 0;
             double sizeGb = 0.0;
             string sizeConverted = string.Empty;

@@ -185,7 +185,6 @@ namespace Concord
             indb.Columns.Add("SubGroup", typeof(string));
 
             string filePath = string.Empty;
-            string icon = string.Empty;
             string fileVersion = string.Empty;
             string fileDesc = string.Empty;
             string fileMiscData = string.Empty;
@@ -205,8 +204,6 @@ namespace Concord
                 // is added.
                 filesCount = 1;
                 string fileUrl = string.Empty;
-                string fileParams = string.Empty;
-                string fileContents = string.Empty;
 
                 // A drop with no text gives null, which is rejected like any other text.
                 fileUrl = e.Data.GetData(typeof(string)) as string ?? string.Empty;
@@ -244,7 +241,6 @@ namespace Concord
 
                 if (filepaths.Length > 0)
                 {
-                    string rec = string.Empty;
                     filesCount = filepaths.Length;
 
                     for (int i = 0; i < filepaths.Length; i++)
@@ -252,7 +248,6 @@ namespace Concord
                         // Reset for each file so a name, version or sub group from the previous
                         // file never lands in this file's row.
                         filePath = string.Empty;
-                        rec = string.Empty;
                         fileVersion = string.Empty;
                         fileDesc = string.Empty;
                         fileMiscData = string.Empty;
@@ -591,8 +586,6 @@ namespace Concord
 
         private void addParamToDataTable()
         {
-            string progDesc = string.Empty;
-            progDesc = addRec.fileLocation;
             int ID = DataAccess.getLastID(dtPrograms);
 
             DataRow dr = dtPrograms.NewRow();

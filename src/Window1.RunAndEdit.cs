@@ -85,7 +85,6 @@ namespace Concord
             // Use helper method to get object at click point
             object data = GetObjectDataFromPoint(listBox, point);
 
-            string subGroupNow = string.Empty;
             string filePath = string.Empty;
             string workPath = string.Empty;
             string program = string.Empty;
@@ -93,7 +92,6 @@ namespace Concord
             if (data != null)
             {
                 // read and save ranking
-                subGroupNow = (data as DataRowView).Row["ProgSubGroup"].ToString();
                 filePath = (data as DataRowView).Row["FileLocation"].ToString();
                 int lastRank = DataAccess.getLastRanking(filePath, dtPrograms);
 
