@@ -196,10 +196,10 @@ namespace Concord
             string sFree = String.Empty;
             ArrayList localDisks = new ArrayList();
             
-            // fByte is 1,073,741,824 and the division is integer, so sizes are whole GB rounded
-            // down: 1,610,612,736 free bytes give 1. The percentages below are computed from these
-            // whole numbers.
-            long fByte = 1024 * 1024 * 1024;
+            // bytesPerGB is 1,073,741,824 and the division is integer, so sizes are whole GB
+            // rounded down: 1,610,612,736 free bytes give 1. The percentages below are computed
+            // from these whole numbers.
+            long bytesPerGB = 1024 * 1024 * 1024;
             double free = 0.0;
             double used = 0.0;
             double total = 0.0;
@@ -216,11 +216,11 @@ namespace Concord
 
                 foreach (ManagementObject mo in moC)
                 {
-                    try { free = Convert.ToInt64(mo["FreeSpace"]) / fByte; }
+                    try { free = Convert.ToInt64(mo["FreeSpace"]) / bytesPerGB; }
                     catch (Exception) { }
-                    try { used = (Convert.ToInt64(mo["Size"])-Convert.ToInt64(mo["FreeSpace"])) / fByte; }
+                    try { used = (Convert.ToInt64(mo["Size"])-Convert.ToInt64(mo["FreeSpace"])) / bytesPerGB; }
                     catch (Exception) { }
-                    try { total = Convert.ToInt64(mo["Size"]) / fByte; }
+                    try { total = Convert.ToInt64(mo["Size"]) / bytesPerGB; }
                     catch (Exception) { }
                     // Ratios in 0..1 for the "P" format, which multiplies by 100: 0.25 prints as
                     // 25.00 with a percent sign. Double division by a zero total gives NaN, not an
@@ -405,7 +405,7 @@ namespace Concord
         public static ArrayList getProcessorInfo()
         {
             ArrayList aList = new ArrayList();
-            string procNumber = String.Empty;
+            string cpuSpeed = String.Empty;
             double dCPU = 0.0;
 
             try
@@ -425,8 +425,8 @@ namespace Concord
                     // "3.40GHz". The same speed on several processors is listed once.
                     try { dCPU = Convert.ToDouble(mo["MaxClockSpeed"]) / 1000.0; }
                     catch (Exception) { }
-                    procNumber = dCPU.ToString("N");
-                    try { if (!aList.Contains("CPU Speed: " + procNumber + "GHz")) { aList.Add("CPU Speed: " + procNumber + "GHz"); } }
+                    cpuSpeed = dCPU.ToString("N");
+                    try { if (!aList.Contains("CPU Speed: " + cpuSpeed + "GHz")) { aList.Add("CPU Speed: " + cpuSpeed + "GHz"); } }
                     catch (Exception) { aList.Add("CPU Speed: Unknown"); }
                 }
             }

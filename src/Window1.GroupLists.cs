@@ -204,19 +204,19 @@ namespace Concord
         }
 
         /// <summary>
-        /// total is the number of items found and isInDB how many of them are already stored. Both
+        /// total is the number of items found and inDB how many of them are already stored. Both
         /// counts and the hint texts are shown in the results border.
         /// </summary>
-        private void updateFilesFoundCount(int total, int isInDB)
+        private void updateFilesFoundCount(int total, int inDB)
         {
             borderResults.Visibility = Visibility.Visible;
             tbResults.Visibility = Visibility.Visible;
 
-            // notInDB is negative when isInDB exceeds total. In that case no text block below
+            // notInDB is negative when inDB exceeds total. In that case no text block below
             // matches and the count fields keep their earlier text.
             int notInDB = 0;
 
-            notInDB = total - isInDB;
+            notInDB = total - inDB;
 
             // Red means at least one found item is not yet in the database.
             if (notInDB > 0)
@@ -229,24 +229,24 @@ namespace Concord
             }
 
             // These blocks are not exclusive, so several can run in one call and a later one
-            // overwrites tbInDBInfo. For example, total 3 and isInDB 1 first shows Found 3, In 1,
-            // Not in 2, then also runs the total > isInDB block, which enables Search. Total 1 and
-            // isInDB 0 fills the counts here and sets tbDrop further down.
-            if (total == 0 && isInDB == 0)
+            // overwrites tbInDBInfo. For example, total 3 and inDB 1 first shows Found 3, In 1,
+            // Not in 2, then also runs the total > inDB block, which enables Search. Total 1 and
+            // inDB 0 fills the counts here and sets tbDrop further down.
+            if (total == 0 && inDB == 0)
             {
                 tbFound.Text = "0";
                 tbInDB.Text = "0";
                 tbNotInDB.Text = "0";
             }
 
-            if (total == 1 && isInDB == 0)
+            if (total == 1 && inDB == 0)
             {
                 tbFound.Text = "1";
                 tbInDB.Text = "0";
                 tbNotInDB.Text = "1";
             }
 
-            if (total == 1 && isInDB == 1)
+            if (total == 1 && inDB == 1)
             {
                 tbFound.Text = "1";
                 tbInDB.Text = "1";
@@ -255,7 +255,7 @@ namespace Concord
                 tbInDBInfo.Visibility = Visibility.Visible;
             }
 
-            if (total > 1 && isInDB == 0)
+            if (total > 1 && inDB == 0)
             {
                 tbFound.Text = total.ToString();
                 tbInDB.Text = "0";
@@ -264,50 +264,50 @@ namespace Concord
                 tbDrop.Visibility = Visibility.Visible;
             }
 
-            if (total > 1 && isInDB > 0)
+            if (total > 1 && inDB > 0)
             {
-                if ((total - isInDB) == 1)
+                if ((total - inDB) == 1)
                 {
                     tbFound.Text = total.ToString();
-                    tbInDB.Text = isInDB.ToString();
+                    tbInDB.Text = inDB.ToString();
                     tbNotInDB.Text = "1";
                     tbInDBInfo.Text = "The item(s) in the list are already in your database. Click the Show button to view the item on the Launch Panel or click the View Items button to add an item.";
                     tbInDBInfo.Visibility = Visibility.Visible;
                 }
 
-                if ((total - isInDB) > 1)
+                if ((total - inDB) > 1)
                 {
                     tbFound.Text = total.ToString();
-                    tbInDB.Text = isInDB.ToString();
-                    tbNotInDB.Text = (total - isInDB).ToString();
+                    tbInDB.Text = inDB.ToString();
+                    tbNotInDB.Text = (total - inDB).ToString();
                     tbInDBInfo.Text = "The item(s) in the list are already in your database. Click the Show button to view the item on the Launch Panel or click the View Items button to add an item.";
                     tbInDBInfo.Visibility = Visibility.Visible;
                 }
             }
 
-            if (total > 1 && total == isInDB)
+            if (total > 1 && total == inDB)
             {
                 tbFound.Text = total.ToString();
-                tbInDB.Text = isInDB.ToString();
-                tbNotInDB.Text = (total - isInDB).ToString();
+                tbInDB.Text = inDB.ToString();
+                tbNotInDB.Text = (total - inDB).ToString();
                 tbInDBInfo.Text = "The items are already in your database.";
                 tbInDBInfo.Visibility = Visibility.Visible;
             }
 
             // Search is enabled here only when some found item is not in the database.
-            if (total > isInDB)
+            if (total > inDB)
             {
                 btnSearch.IsEnabled = true;
                 btnSearch.Foreground = Brushes.Black;
 
-                if (isInDB > 0)
+                if (inDB > 0)
                 {
                     tbInDBInfo.Text = "The item(s) in the list are already in your database. Click the Show button to view the item on the Launch Panel or click the View Items button to add an item.";
                     tbInDBInfo.Visibility = Visibility.Visible;
                 }
             }
 
-            if (total == 1 && isInDB == 0)
+            if (total == 1 && inDB == 0)
             {
                 tbDrop.Text = "The item is not in your database. Click the View Items button to add the item.";
                 tbDrop.Visibility = Visibility.Visible;
